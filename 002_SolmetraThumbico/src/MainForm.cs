@@ -631,6 +631,12 @@ namespace Solmetra.Thumbico
             // layout to the system message box font.
             Font = SystemFonts.MessageBoxFont;
             InitializeComponent();
+            // Mono registers a menu item's shortcut keys only when the item is added with them
+            // already set, and InitializeComponent sets them after adding: add the items again.
+            var items = new ToolStripItem[contextMenuStrip.Items.Count];
+            contextMenuStrip.Items.CopyTo(items, 0);
+            contextMenuStrip.Items.Clear();
+            contextMenuStrip.Items.AddRange(items);
             Text = Application.ProductName;
         }
 
