@@ -993,7 +993,9 @@ namespace Solmetra.Thumbico
             var senderMenu = sender as ToolStripMenuItem;
             if ((thumbPictureBox.Image != null) && (senderMenu != null))
             {
-                var old = thumbPictureBox.Image;
+                // A copy is turned: Mono's libgdiplus leaves a bitmap that has been drawn
+                // unflipped, or crashes, when it is turned in place.
+                var old = (Image) thumbPictureBox.Image.Clone();
                 // The image is detached while it is rotated in place, then reattached so the
                 // auto-sized PictureBox picks up the new dimensions.
                 thumbPictureBox.Image = null;
