@@ -23,30 +23,23 @@ namespace Solmetra.Reuse.UI.WinForms
 
         protected override void OnRenderToolStripBackground(ToolStripRenderEventArgs e)
         {
-            using (SolidBrush brush = new SolidBrush(this.backColor))
-            {
-                e.Graphics.FillRectangle(brush, e.AffectedBounds);
-            }
+            Fill(e.Graphics, this.backColor, e.AffectedBounds);
         }
 
         protected override void OnRenderImageMargin(ToolStripRenderEventArgs e)
         {
-            using (SolidBrush brush = new SolidBrush(this.backColor))
-            {
-                e.Graphics.FillRectangle(brush, e.AffectedBounds);
-            }
+            Fill(e.Graphics, this.backColor, e.AffectedBounds);
         }
 
         protected override void OnRenderMenuItemBackground(ToolStripItemRenderEventArgs e)
         {
-            if (!e.Item.Selected)
+            if (e.Item.Selected)
+            {
+                Fill(e.Graphics, this.selectedBackColor, new Rectangle(Point.Empty, e.Item.Size));
+            }
+            else
             {
                 base.OnRenderMenuItemBackground(e);
-                return;
-            }
-            using (SolidBrush brush = new SolidBrush(this.selectedBackColor))
-            {
-                e.Graphics.FillRectangle(brush, new Rectangle(Point.Empty, e.Item.Size));
             }
         }
 
@@ -54,6 +47,14 @@ namespace Solmetra.Reuse.UI.WinForms
         {
             e.TextColor = this.textColor;
             base.OnRenderItemText(e);
+        }
+
+        static void Fill(Graphics graphics, Color color, Rectangle bounds)
+        {
+            using (SolidBrush brush = new SolidBrush(color))
+            {
+                graphics.FillRectangle(brush, bounds);
+            }
         }
     }
 }
