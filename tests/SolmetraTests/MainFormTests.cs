@@ -143,6 +143,14 @@ namespace Solmetra.Tests
                 window.Press(Keys.F5);
                 Assert.Equal(new Size(600, 300), window.Image.Size);
 
+                // Any other file shows its icon, and a folder (the empty path: the desktop) a
+                // system icon, at the size in the fields.
+                window.Show(typeof(MainFormTests).Assembly.Location);
+                Assert.Equal(new Size(600, 300), window.Image.Size);
+                window.Show("");
+                Assert.Equal(new Size(600, 300), window.Image.Size);
+                window.Show(picture);
+
                 string caption = null;
                 Window.WhenDialogShows(dialog =>
                 {
@@ -201,7 +209,15 @@ namespace Solmetra.Tests
         [Fact]
         public void SavesTheImageInTheFormatPicked()
         {
-            var output = Pictures.TempPath("solmetra-saved.gif");
+            // An empty folder: Mono's file dialog makes thumbnails of the pictures that it lists,
+            // and can hang when it is closed while it does.
+            var folder = Path.Combine(Path.GetTempPath(), "solmetra-save");
+            if (Directory.Exists(folder))
+            {
+                Directory.Delete(folder, true);
+            }
+            Directory.CreateDirectory(folder);
+            var output = Path.Combine(folder, "saved.gif");
             using (var window = new Window())
             {
                 window.Show(Pictures.Write(200, 100));
