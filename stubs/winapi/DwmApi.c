@@ -25,7 +25,7 @@ typedef struct {
 
 typedef struct thumbnail {
     intptr_t id;
-    Window destination, source;
+    Window source;
     DWM_THUMBNAIL_PROPERTIES properties;
     struct thumbnail *next;
 } thumbnail;
@@ -80,7 +80,6 @@ intptr_t DwmRegisterThumbnail(intptr_t destination, intptr_t source)
     if (!t)
         return 0;
     t->id = ++last_id;
-    t->destination = (Window)destination;
     t->source = (Window)source;
     t->next = thumbnails;
     thumbnails = t;
