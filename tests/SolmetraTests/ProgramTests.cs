@@ -5,7 +5,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Threading;
 using Solmetra.Reuse.UI;
-using Solmetra.Thumbico;
 using Xunit;
 
 namespace Solmetra.Tests
