@@ -255,11 +255,20 @@ namespace Solmetra.Reuse.UI
         }
 
         /// <summary>
-        /// Runs on the finalizer thread when the object is never explicitly unregistered.
+        /// Runs on the finalizer thread when the object is never explicitly unregistered. DWM
+        /// drops the thumbnail with its destination window, and the failure to unregister it
+        /// then would end the process if thrown here.
         /// </summary>
         ~DWMThumbnail()
         {
-            this.Unregister();
+            try
+            {
+                this.Unregister();
+            }
+            catch
+            {
+                // ignored
+            }
         }
     }
 }

@@ -819,9 +819,10 @@ namespace Solmetra.Thumbico
             // Entries 0 through the 512x512 item are the sizes, in ascending order. The larger of
             // width and height is compared against them. On an exact match this steps to the
             // neighbour; between two entries it takes the larger going forward and the smaller
-            // going back. For example, 100x60 goes forward to 128x128 and back to 96x96.
+            // going back. For example, 100x60 goes forward to 128x128 and back to 96x96. Above
+            // 512x512 it goes forward to 16x16 and back to 512x512.
             var start = menuStandardSizes.DropDownItems.IndexOf(menuStandardSize512x512);
-            var next = 0;
+            var next = (forward) ? 0 : start;
             for (var i = 0; i <= start; i++)
             {
                 var menu = menuStandardSizes.DropDownItems[i] as ToolStripMenuItem;
@@ -1017,7 +1018,7 @@ namespace Solmetra.Thumbico
 
         private void MenuGrayscaleModeClickEventHandler(object sender, EventArgs e)
         {
-            if (menuGrayscaleMode.Checked)
+            if (menuGrayscaleMode.Checked && (thumbPictureBox.Image != null))
             {
                 DoGrayscale();
             }

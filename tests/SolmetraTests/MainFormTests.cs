@@ -188,8 +188,9 @@ namespace Solmetra.Tests
         {
             using (var window = new Window())
             {
+                // From the first size, 600x600, back to the largest entry.
                 window.Show(Pictures.Write(100, 100));
-                window.Press(Keys.Alt | Keys.D0);
+                window.Press(Keys.Alt | Keys.OemMinus);
                 Assert.Equal(new Size(512, 512), window.Image.Size);
                 var sizes = window.Get<ToolStripMenuItem>("menuStandardSizes");
                 sizes.ShowDropDown();
@@ -203,6 +204,8 @@ namespace Solmetra.Tests
                 Assert.Equal(new Size(512, 512), window.Image.Size);
                 window.Press(Keys.Alt | Keys.OemMinus);
                 Assert.Equal(new Size(256, 256), window.Image.Size);
+                window.Press(Keys.Alt | Keys.D0);
+                Assert.Equal(new Size(512, 512), window.Image.Size);
             }
         }
 
@@ -277,6 +280,9 @@ namespace Solmetra.Tests
             var red = Color.FromArgb(76, 76, 76).ToArgb();
             using (var window = new Window())
             {
+                // Before any file has loaded there is nothing to turn gray.
+                window.Press(Keys.Alt | Keys.Y);
+                Assert.Null(window.Image);
                 window.Show(Pictures.Write(200, 100));
                 window.Press(Keys.Alt | Keys.Y);
                 Assert.Equal(red, Pixel(window.Image, 10, 10).ToArgb());
