@@ -36,8 +36,8 @@ case "$command" in
     dotnet test Solmetra.sln
     ;;
   start)
-    dotnet build 002_SolmetraThumbico/SolmetraThumbico.csproj -nologo -v quiet -clp:NoSummary
-    mono 002_SolmetraThumbico/bin/Debug/net48/SolmetraThumbico.exe "$@"
+    dotnet build SolmetraThumbico/SolmetraThumbico.csproj -nologo -v quiet -clp:NoSummary
+    mono SolmetraThumbico/bin/Debug/net48/SolmetraThumbico.exe "$@"
     ;;
   example)
     dotnet build examples/ReuseUIExample/ReuseUIExample.csproj -nologo -v quiet -clp:NoSummary
