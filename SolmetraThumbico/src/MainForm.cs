@@ -1013,7 +1013,7 @@ namespace Solmetra.Thumbico
         {
             // The color image is kept so that unchecking grayscale can restore it.
             undoGrayscaleImage = thumbPictureBox.Image;
-            thumbPictureBox.Image = ThumbnailUtils.MakeGrayscale3(thumbPictureBox.Image as Bitmap);
+            thumbPictureBox.Image = ThumbnailUtils.MakeGrayscale(thumbPictureBox.Image as Bitmap);
         }
 
         private void MenuGrayscaleModeClickEventHandler(object sender, EventArgs e)
