@@ -288,12 +288,7 @@ namespace Solmetra.Thumbico
             // 
             menuMakeBigger.Name = "menuMakeBigger";
             menuMakeBigger.ShortcutKeyDisplayString = "Ctrl++";
-            menuMakeBigger.ShortcutKeys = ((Keys)((((((Keys.LButton | Keys.RButton) 
-            | Keys.Back) 
-            | Keys.ShiftKey) 
-            | Keys.Space) 
-            | Keys.F17) 
-            | Keys.Control));
+            menuMakeBigger.ShortcutKeys = ((Keys)((Keys.Oemplus | Keys.Control)));
             menuMakeBigger.Size = new Size(295, 30);
             menuMakeBigger.Text = "Make &Bigger";
             menuMakeBigger.Click += MenuMakeBiggerClickEventHandler;
@@ -302,12 +297,7 @@ namespace Solmetra.Thumbico
             // 
             menuMakeSmaller.Name = "menuMakeSmaller";
             menuMakeSmaller.ShortcutKeyDisplayString = "Ctrl+-";
-            menuMakeSmaller.ShortcutKeys = ((Keys)((((((Keys.LButton | Keys.MButton) 
-            | Keys.Back) 
-            | Keys.ShiftKey) 
-            | Keys.Space) 
-            | Keys.F17) 
-            | Keys.Control));
+            menuMakeSmaller.ShortcutKeys = ((Keys)((Keys.OemMinus | Keys.Control)));
             menuMakeSmaller.Size = new Size(295, 30);
             menuMakeSmaller.Text = "Make S&maller";
             menuMakeSmaller.Click += MenuMakeSmallerClickEventHandler;
