@@ -12,7 +12,7 @@ namespace Solmetra.Reuse.UI
         {
             if (!UICapabilities.IsDwmCompositionEnabled())
             {
-                return unchecked((int)NativeMethods.COR_E_NOTSUPPORTED);
+                return NativeMethods.COR_E_NOTSUPPORTED;
             }
 
             NativeMethods.MARGINS margins = new NativeMethods.MARGINS();
